@@ -1,0 +1,6 @@
+public enum PlayerStates
+{
+    IsRunning,
+    IsCrounch,
+    IsShooting
+}
