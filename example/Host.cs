@@ -12,6 +12,12 @@ public static class Host
     public static void Start(string scene)
     {
         Engine.Reset();
+        Load(scene);
+    }
+
+    /// <summary>Loads a scene and runs its first frame.</summary>
+    public static void Load(string scene)
+    {
         SceneManager.sceneLoaded -= Build;
         SceneManager.sceneLoaded += Build;
         SceneManager.LoadScene(scene);
