@@ -325,7 +325,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void startnewlevel(Button B){
-		levelToLoad = int.Parse (B.name);
+		MainMenuController.selectedLevel = int.Parse (B.name);
 		SceneManager.LoadScene (SceneManager.GetActiveScene().name);
 	}
 

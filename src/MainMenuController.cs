@@ -267,6 +267,7 @@ public class MainMenuController : MonoBehaviour {
 		// Buying with too little cash opens the watch-ad offer instead of a purchase.
 		if(PlayerPrefs.GetInt(PP.CashPrefs) >= ArrowPrices[selectedArrow]){
 			PlayerPrefs.SetInt (PP.arrowsLockedPrefs + selectedArrow, 1);
+			updateSelectedArrow (selectedArrow);
 			PlayerPrefs.SetInt (PP.CashPrefs, PlayerPrefs.GetInt (PP.CashPrefs) - ArrowPrices [selectedArrow]);
 			cashText.text = PlayerPrefs.GetInt (PP.CashPrefs).ToString ();
 			price.SetActive (false);
@@ -286,6 +287,7 @@ public class MainMenuController : MonoBehaviour {
 		SoundManager.instance.playSoundEffect (ButtonClick);
 		if(PlayerPrefs.GetInt(PP.CashPrefs) >= gunsPrices[selectedGun]){
 			PlayerPrefs.SetInt (PP.gunsUnlockPrefs + selectedGun, 1);
+			updateSelectedWeapon (selectedGun);
 			PlayerPrefs.SetInt (PP.CashPrefs, PlayerPrefs.GetInt (PP.CashPrefs) - gunsPrices [selectedGun]);
 			cashText.text = PlayerPrefs.GetInt (PP.CashPrefs).ToString ();
 			price.SetActive (false);
@@ -424,7 +426,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 
 	public void levelplayButtonClick(Button B){
-		GameController.levelToLoad = int.Parse (B.name);
+		selectedLevel = int.Parse (B.name);
 		levelSelectionPanel.SetActive (false);
 		weaponSelectionPanel.SetActive (true);
 	}
