@@ -75,6 +75,9 @@ public class GameplayTests : Play
         Assert.DoesNotContain("[sound] helifire", Run("wait 0.5"));
         Assert.NotEqual(turn.x, rotor.localRotation.x);
         Assert.Contains("[sound] helifire", Run("wait 3"));
+        PlayerHealth.instance.health = 10000;
+        Run("wait 6");
+        Assert.DoesNotContain("[sound] helifire", Run("wait 1"));
         Run("aim Metal", "shoot");
         Assert.False(Shown("helicopter"));
         Assert.True(Shown("wreck"));
