@@ -21,8 +21,7 @@ public static class Host
         SceneManager.sceneLoaded -= Build;
         SceneManager.sceneLoaded += Build;
         SceneManager.LoadScene(scene);
-        Engine.Step();
-        Engine.Step();
+        Frame();
     }
 
     static void Build(Scene scene, LoadSceneMode mode)
