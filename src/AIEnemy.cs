@@ -216,9 +216,9 @@ public class AIEnemy : MonoBehaviour
 
     public void gettinghit(Collider hit)
     {
-        // Reacts only to colliders tagged "Flesh". Any exception from the hit handling is
-        // swallowed.
-        if (hit.GetComponent<Collider>().gameObject.tag == "Flesh")
+        // Reacts only to this enemy's own colliders tagged "Flesh", since every enemy hears every
+        // hit. Any exception from the hit handling is swallowed.
+        if (hit.GetComponent<Collider>().gameObject.tag == "Flesh" && hit.transform.IsChildOf(transform))
         {
             try
             {

@@ -30,11 +30,11 @@ public class BoardH : MonoBehaviour
             try
             {
                 hit.transform.parent = null;
-                // Pushes with magnitude 100 opposite this object's forward, then frees the body so
-                // gravity takes over.
+                // Frees the body first, since a kinematic body takes no force, then pushes with
+                // magnitude 100 opposite this object's forward and lets gravity take over.
+                hit.gameObject.GetComponent<Rigidbody>().isKinematic = false;
                 hit.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().AddForceAtPosition(transform.forward * 100f * -1f, Vector3.forward);
                 hit.gameObject.GetComponent<Rigidbody>().useGravity = true;
-                hit.gameObject.GetComponent<Rigidbody>().isKinematic = false;
                 Destroy(hit.gameObject.GetComponent<BoardH>());
                 if (hit.gameObject.GetComponent<Animator>())
                 {

@@ -20,7 +20,7 @@ public class DestroyDeadBody : MonoBehaviour
         yield return new WaitForSeconds(0.01f);
         // The impulse isn't normalized, so it grows with distance: a body 5 units away gets
         // magnitude 20.
-        transform.GetChild(0).GetComponent<Rigidbody>().AddRelativeForce((transform.position - GameObject.Find("FPS Player").transform.position) * 4f, ForceMode.Impulse);
+        transform.GetChild(0).GetComponent<Rigidbody>().AddForce((transform.position - GameObject.Find("FPS Player").transform.position) * 4f, ForceMode.Impulse);
     }
 
     private System.Collections.IEnumerator destroyMe()

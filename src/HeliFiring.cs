@@ -103,8 +103,9 @@ public class HeliFiring : MonoBehaviour
 
     public void gettinghit(Collider hit)
     {
-        // Hits on "Flesh" or "Metal" colliders go to their HitLocation. Errors are swallowed.
-        if (hit.GetComponent<Collider>().gameObject.tag == "Flesh" || hit.GetComponent<Collider>().gameObject.tag == "Metal")
+        // Hits on this helicopter's own "Flesh" or "Metal" colliders go to their HitLocation. Errors
+        // are swallowed.
+        if ((hit.GetComponent<Collider>().gameObject.tag == "Flesh" || hit.GetComponent<Collider>().gameObject.tag == "Metal") && hit.transform.IsChildOf(transform))
         {
             try
             {

@@ -60,7 +60,7 @@ public class LevelController : MonoBehaviour {
 		} else {
 			GameController.instance.showWinPanelBefore ();
 		}
-		GameController.showArrowSlowMotion = true;
+		GameController.showArrowSlowMotion = currentWaveEnemiesCounter == 1;
 	}
 	public void createCME(Vector3 Position){
 		if (GameController.showDeathScene) {

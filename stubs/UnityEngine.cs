@@ -261,6 +261,7 @@ namespace UnityEngine
         public Transform root => parent == null ? this : parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+        public bool IsChildOf(Transform other) => this == other || parent != null && parent.IsChildOf(other);
         public Vector3 forward => rotation * Vector3.forward;
 
         public void Translate(Vector3 v) => position += rotation * v;

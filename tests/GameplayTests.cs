@@ -124,6 +124,15 @@ public class GameplayTests : Play
         Assert.False(Shown("deadBody"));
     }
 
+    [Fact]
+    public void G7_OnlyTheStruckEnemyTakesTheHit()
+    {
+        Level(1);
+        string shot = Run("click Okay", "wait 1", "aim NeckHead", "shoot");
+        Assert.Equal(2, shot.Split("[sound] headshot").Length);
+        Assert.Equal("1/4", Game.remainingEnemiesText.text);
+    }
+
     [Theory]
     [InlineData(2, false)]
     [InlineData(3, true)]
