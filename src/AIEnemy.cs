@@ -85,7 +85,7 @@ public class AIEnemy : MonoBehaviour
         EnemyAnim = GetComponent<Animation>();
         pathsList = path.transform.GetComponentsInChildren<Transform>();
         agent = GetComponent<NavMeshAgent>();
-        agent.destination = pathsList[destinationPoint].transform.position;
+        agent.destination = pathsList[destinationPoint].position;
         isFiringSoundEnabled = true;
     }
 
@@ -205,20 +205,20 @@ public class AIEnemy : MonoBehaviour
     private void startMovement()
     {
         playerStateHandler(PlayerStates.IsRunning);
-        agent.destination = pathsList[destinationPoint].transform.position;
+        agent.destination = pathsList[destinationPoint].position;
         isShooting = false;
     }
 
     private float distanceCalculator()
     {
-        return Vector3.Distance(transform.position, pathsList[destinationPoint].transform.position);
+        return Vector3.Distance(transform.position, pathsList[destinationPoint].position);
     }
 
     public void gettinghit(Collider hit)
     {
         // Reacts only to this enemy's own colliders tagged "Flesh", since every enemy hears every
         // hit. Any exception from the hit handling is swallowed.
-        if (hit.GetComponent<Collider>().gameObject.tag == "Flesh" && hit.transform.IsChildOf(transform))
+        if (hit.gameObject.tag == "Flesh" && hit.transform.IsChildOf(transform))
         {
             try
             {

@@ -23,17 +23,17 @@ public class BoardH : MonoBehaviour
     {
         // Renaming to "C2" means later hits no longer match, so each board falls and counts only
         // once.
-        if (hit.GetComponent<Collider>().gameObject.name == "C1")
+        if (hit.gameObject.name == "C1")
         {
             hit.gameObject.name = "C2";
-            Debug.Log(hit.GetComponent<Collider>().gameObject.name);
+            Debug.Log(hit.gameObject.name);
             try
             {
                 hit.transform.parent = null;
                 // Frees the body first, since a kinematic body takes no force, then pushes with
                 // magnitude 100 opposite this object's forward and lets gravity take over.
                 hit.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-                hit.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().AddForceAtPosition(transform.forward * 100f * -1f, Vector3.forward);
+                hit.gameObject.GetComponent<Rigidbody>().AddForceAtPosition(transform.forward * 100f * -1f, Vector3.forward);
                 hit.gameObject.GetComponent<Rigidbody>().useGravity = true;
                 Destroy(hit.gameObject.GetComponent<BoardH>());
                 if (hit.gameObject.GetComponent<Animator>())

@@ -15,7 +15,7 @@ public class DestroyDeadBody : MonoBehaviour
         StartCoroutine(destroyMe());
     }
 
-    private System.Collections.IEnumerator AddForce()
+    private IEnumerator AddForce()
     {
         yield return new WaitForSeconds(0.01f);
         // The impulse isn't normalized, so it grows with distance: a body 5 units away gets
@@ -23,7 +23,7 @@ public class DestroyDeadBody : MonoBehaviour
         transform.GetChild(0).GetComponent<Rigidbody>().AddForce((transform.position - GameObject.Find("FPS Player").transform.position) * 4f, ForceMode.Impulse);
     }
 
-    private System.Collections.IEnumerator destroyMe()
+    private IEnumerator destroyMe()
     {
         yield return new WaitForSeconds(secondsToDestroyMe);
         Destroy(gameObject);

@@ -115,12 +115,12 @@ public class GameController : MonoBehaviour {
 	void SettingPlayerPosition(){
 			// Reads the path from the prefab asset, not from the instance LevelCo creates later;
 			// both hold the same path layout.
-			player.GetComponent<SWS.splineMove> ().pathContainer = levelsPrefabs [levelToLoad - 1].gameObject.GetComponent<LevelController> ().playerPath.gameObject.GetComponent<SWS.PathManager> ();
+			player.GetComponent<SWS.splineMove> ().pathContainer = levelsPrefabs [levelToLoad - 1].GetComponent<LevelController> ().playerPath.GetComponent<SWS.PathManager> ();
 	}
 	void DisplayTextsHandler(){
 		// Needs currentLevelObject, so it may only run after LevelCo has instantiated the level.
 		remainingTime = LevelTimer [levelToLoad - 1];
-		objectiveText.text = ObjectivesText [levelToLoad - 1].ToString();
+		objectiveText.text = ObjectivesText [levelToLoad - 1];
 		remainingEnemies = currentLevelObject.GetComponent<LevelController> ().TotalEnemies;
 		// Shown as kills/remaining, e.g. 3 kills with 7 left gives "3/7".
 		remainingEnemiesText.text = remainingEnemiesCounter.ToString() + "/" + remainingEnemies.ToString();

@@ -105,11 +105,11 @@ public class HeliFiring : MonoBehaviour
     {
         // Hits on this helicopter's own "Flesh" or "Metal" colliders go to their HitLocation. Errors
         // are swallowed.
-        if ((hit.GetComponent<Collider>().gameObject.tag == "Flesh" || hit.GetComponent<Collider>().gameObject.tag == "Metal") && hit.transform.IsChildOf(transform))
+        if ((hit.gameObject.tag == "Flesh" || hit.gameObject.tag == "Metal") && hit.transform.IsChildOf(transform))
         {
             try
             {
-                hit.GetComponent<Collider>().gameObject.GetComponent<HitLocation>().onBulletHit();
+                hit.gameObject.GetComponent<HitLocation>().onBulletHit();
             }
             catch
             {

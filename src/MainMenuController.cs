@@ -196,7 +196,7 @@ public class MainMenuController : MonoBehaviour {
 			levelsButtonList [i].GetComponent<Button> ().interactable = true;
 			// The button name becomes the absolute level number read by LevelsButtonClick, e.g.
 			// mode 2 slot 0 is level 5.
-			levelsButtonList [i].gameObject.name = ((ModeClicked - 1) * 4 + i + 1).ToString ();
+			levelsButtonList [i].name = ((ModeClicked - 1) * 4 + i + 1).ToString ();
 			// Star keys join mode and the 0-based level, so the level number is held in
 			// selectedLevel - 1 form here.
 			levelsButtonList [i].GetComponent<Stars> ().enableStars (PlayerPrefs.GetInt (PP.StarsPrefs + selectedMode + ((ModeClicked - 1) * 4 + i).ToString ()));

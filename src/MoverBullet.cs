@@ -23,7 +23,7 @@ public class MoverBullet : MonoBehaviour
         transform.Translate(Vector3.forward * Speed);
     }
 
-    private System.Collections.IEnumerator lifeTime()
+    private IEnumerator lifeTime()
     {
         // The bullet is destroyed 10 seconds after it spawns, whatever Lifetime holds.
         yield return new WaitForSeconds(10f);

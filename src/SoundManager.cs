@@ -16,7 +16,7 @@ public class SoundManager : MonoBehaviour {
 
                 // The first instance is kept across scene loads and later copies destroy
                 // themselves. Instance stays null until Start runs.
-                if ((instance == null))
+                if (instance == null)
                 {
                     instance = this;
                 }

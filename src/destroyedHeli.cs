@@ -30,7 +30,7 @@ public class destroyedHeli : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator destroyMe()
+    private IEnumerator destroyMe()
     {
         yield return new WaitForSeconds(2f);
         Destroy(gameObject);
