@@ -169,10 +169,10 @@ public class AIEnemy : MonoBehaviour
     {
         // The renderer flips on each tick, so the flash shows on every other shot.
         muzzleFlashParticles.GetComponent<MeshRenderer>().enabled = !muzzleFlashParticles.GetComponent<MeshRenderer>().enabled;
-        GameObject gameObject =
+        GameObject firedBullet =
             Instantiate(bullet, shootingParticles.transform.position, shootingParticles.transform.rotation);
         // The bullet prefab must carry BulletDamage to receive this enemy's damage value.
-        gameObject.GetComponent<BulletDamage>().bulletDamage = bulletDamage;
+        firedBullet.GetComponent<BulletDamage>().bulletDamage = bulletDamage;
         if (isFiringSoundEnabled)
         {
             managingFireSound();

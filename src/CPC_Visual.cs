@@ -7,10 +7,6 @@ using UnityEngine;
 [Serializable]
 public class CPC_Visual
 {
-    public CPC_Visual()
-    {
-    }
-
     public Color pathColor = Color.green;
 
     public Color inactivePathColor = Color.gray;

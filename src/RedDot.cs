@@ -28,7 +28,6 @@ public class RedDot : MonoBehaviour
         // On a miss the colour stays as it was.
         if (Physics.Raycast(ray, out hit))
         {
-            Transform objectHit = hit.transform;
             if (hit.collider.gameObject.tag == "Flesh")
             {
                 pointRed.GetComponent<Image>().color = Color.red;
