@@ -4,7 +4,7 @@ using Xunit;
 public class DemoTests : Play
 {
     [Fact]
-    public void D1_CameraWaitsWithItsLabelUntilUpArrow()
+    public void CameraWaitsWithItsLabelUntilUpArrow()
     {
         Begin(scene: "inputdemo");
         var view = GameObject.Find("camera").transform;
@@ -18,7 +18,7 @@ public class DemoTests : Play
     }
 
     [Fact]
-    public void D2_ObjectBobsUpAndDown()
+    public void ObjectBobsUpAndDown()
     {
         Begin(scene: "inputdemo");
         var bob = GameObject.Find("upDown").transform;

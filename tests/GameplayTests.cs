@@ -10,7 +10,7 @@ public class GameplayTests : Play
     static bool Walking => GameObject.Find("FPS Player").GetComponent<splineMove>().tween.IsPlaying();
 
     [Fact]
-    public void G1_LevelStartsThenFreezesUntilOkay()
+    public void LevelStartsThenFreezesUntilOkay()
     {
         Level(1);
         Assert.Contains("text objectiveText: Level 1:", Screen);
@@ -22,7 +22,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G2_TimeAttackIsLostOnceWhenTheTimerRunsOut()
+    public void TimeAttackIsLostOnceWhenTheTimerRunsOut()
     {
         Level(4, 3);
         Assert.False(Game.healthGO.activeSelf);
@@ -37,7 +37,7 @@ public class GameplayTests : Play
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void G3_PlayerStopsForEachWaveAndAClearedWaveSendsItOn(bool playerIsStatic)
+    public void PlayerStopsForEachWaveAndAClearedWaveSendsItOn(bool playerIsStatic)
     {
         Level(1);
         Run("click Okay", "wait 1");
@@ -53,7 +53,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G4_SoldiersFireBurstsThenMoveOn()
+    public void SoldiersFireBurstsThenMoveOn()
     {
         Level(1);
         var soldier = LevelNow.waves[0].transform.GetChild(1);
@@ -66,7 +66,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G5_HelicopterFiresOnlyInItsZoneAndItsWreckExplodes()
+    public void HelicopterFiresOnlyInItsZoneAndItsWreckExplodes()
     {
         Level(1);
         ReachWave2();
@@ -88,7 +88,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G6_BoardsAppearAndAHitCountsOnce()
+    public void BoardsAppearAndAHitCountsOnce()
     {
         Level(1);
         ReachWave2();
@@ -101,7 +101,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_HitsKillHeadshotsShowAndTheLastKillSlowsTime()
+    public void HitsKillHeadshotsShowAndTheLastKillSlowsTime()
     {
         Level(1);
         Run("click Okay", "wait 1", "aim ground", "shoot");
@@ -125,7 +125,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_OnlyTheStruckEnemyTakesTheHit()
+    public void OnlyTheStruckEnemyTakesTheHit()
     {
         Level(1);
         string shot = Run("click Okay", "wait 1", "aim NeckHead", "shoot");
@@ -136,7 +136,7 @@ public class GameplayTests : Play
     [Theory]
     [InlineData(2, false)]
     [InlineData(3, true)]
-    public void G8_BulletsTakeHealthUntilTheLevelIsLost(int progress, bool videoOffer)
+    public void BulletsTakeHealthUntilTheLevelIsLost(int progress, bool videoOffer)
     {
         Level(1, progress);
         Run("click Okay", "wait 4");
@@ -152,7 +152,7 @@ public class GameplayTests : Play
     [InlineData(1, 0, 100, 1, 3)]
     [InlineData(1, 3, 60, 3, 2)]
     [InlineData(15, 14, 40, 14, 1)]
-    public void G9_WinUnlocksFromTheNewestLevelPaysAndSavesStars(int level, int progress, float health, int unlocked, int stars)
+    public void WinUnlocksFromTheNewestLevelPaysAndSavesStars(int level, int progress, float health, int unlocked, int stars)
     {
         Level(level, progress);
         ReachWave2();
@@ -171,7 +171,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G10_PauseFreezesAndMutesResumeRestoresTheSavedSound()
+    public void PauseFreezesAndMutesResumeRestoresTheSavedSound()
     {
         Level(1);
         Run("click Okay", "click pause");
@@ -184,7 +184,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G11_LeavingShowsAnInterstitialPastTwoLevelsAndHomeSkipsModes()
+    public void LeavingShowsAnInterstitialPastTwoLevelsAndHomeSkipsModes()
     {
         Level(1, 3);
         Assert.Contains("[ad] interstitial", Run("click Okay", "wait 20", "click restart"));
@@ -197,7 +197,7 @@ public class GameplayTests : Play
     [Theory]
     [InlineData(3, 4)]
     [InlineData(15, 15)]
-    public void G12_AWatchedVideoAfterALossUnlocksALevel(int progress, int unlocked)
+    public void AWatchedVideoAfterALossUnlocksALevel(int progress, int unlocked)
     {
         Level(1, progress);
         Assert.Contains("[ad] rewarded video", Run("click Okay", "wait 20", "click watch"));
@@ -206,7 +206,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G13_StartNewLevelReloadsOnTheButtonsLevel()
+    public void StartNewLevelReloadsOnTheButtonsLevel()
     {
         Level(1);
         Game.startnewlevel(new GameObject("3").AddComponent<Button>());
@@ -216,7 +216,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G14_HealthBarShowsHitPointsOverMaximum()
+    public void HealthBarShowsHitPointsOverMaximum()
     {
         Level(1);
         GameObject.Find("FPS Player").GetComponent<FPSPlayer>().hitPoints = 40;
@@ -225,7 +225,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G15_CrosshairIsRedOverFleshOnly()
+    public void CrosshairIsRedOverFleshOnly()
     {
         Level(1);
         Run("click Okay", "wait 1", "aim Body");
@@ -237,7 +237,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G16_ArrowModelExplosionsAimAndPopup()
+    public void ArrowModelExplosionsAimAndPopup()
     {
         Level(1);
         GameController.selectedArrow = 1;
@@ -258,7 +258,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G17_OneSoundManagerThroughSceneLoads()
+    public void OneSoundManagerThroughSceneLoads()
     {
         Begin();
         var first = SoundManager.instance;
@@ -269,7 +269,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G18_BulletsFlyForwardAndAreRemovedAfterTenSeconds()
+    public void BulletsFlyForwardAndAreRemovedAfterTenSeconds()
     {
         Level(1);
         Run("click Okay", "wait 2");
@@ -284,7 +284,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G19_AboutHalfTheSoldiersSpeak()
+    public void AboutHalfTheSoldiersSpeak()
     {
         Level(1);
         for (int i = 0; i < 20; i++) Object.Instantiate(Game.levelsPrefabs[0].GetComponent<LevelController>().waves[0]).SetActive(true);

@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void M1_PlayOpensModesAndBackAndTimeMove()
+    public void PlayOpensModesAndBackAndTimeMove()
     {
         Begin();
         Assert.Contains("button 1\nbutton 2 (locked)", Run("click play") + Screen);
@@ -23,7 +23,7 @@ public class MenuTests : Play
     [InlineData(3, 1)]
     [InlineData(4, 2)]
     [InlineData(15, 4)]
-    public void M2_OneModeOpensForEveryFourLevels(int progress, int open)
+    public void OneModeOpensForEveryFourLevels(int progress, int open)
     {
         Begin(progress);
         Assert.Equal(open, Menu.modesButtonsList.Count(m => m.GetComponent<Button>().interactable));
@@ -35,7 +35,7 @@ public class MenuTests : Play
     [InlineData(5, 2, 2, "6")]
     [InlineData(4, 1, 4, "4")]
     [InlineData(15, 4, 3, "15")]
-    public void M3_LevelsOpenUpToProgressWithAbsoluteNumbers(int progress, int mode, int open, string last)
+    public void LevelsOpenUpToProgressWithAbsoluteNumbers(int progress, int mode, int open, string last)
     {
         Begin(progress);
         Run("click play", "click " + mode);
@@ -46,7 +46,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M3_SavedStarsShow()
+    public void SavedStarsShow()
     {
         Begin(5);
         PlayerPrefs.SetInt(PP.StarsPrefs + 2 + 5, 2);
@@ -55,7 +55,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M4_ArchersAreBoughtWithCashAndPlayed()
+    public void ArchersAreBoughtWithCashAndPlayed()
     {
         Begin(cash: 500);
         Run("click play", "click 1", "click 1", "click 1");
@@ -73,7 +73,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M4_TooLittleCashOpensWatchAdAndKeepsCash()
+    public void TooLittleCashOpensWatchAdAndKeepsCash()
     {
         Begin(cash: 200);
         Run("click play", "click 1", "click 1", "click 3", "click buy");
@@ -84,7 +84,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M5_ArrowsAreBoughtAndTheBoughtOneIsPlayed()
+    public void ArrowsAreBoughtAndTheBoughtOneIsPlayed()
     {
         Begin(cash: 300);
         Run("click play", "click 1", "click 1", "click arrows", "click 2");
@@ -98,7 +98,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M6_SoundSettingIsSavedAndShownAgain()
+    public void SoundSettingIsSavedAndShownAgain()
     {
         Begin();
         Run("click settings", "click soundon", "click closesettings");
@@ -112,7 +112,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M7_FreeCashFromAWatchedVideoElseNoVideoPanel()
+    public void FreeCashFromAWatchedVideoElseNoVideoPanel()
     {
         Begin(3);
         Assert.Contains("[ad] rewarded video", Run("click freecash", "click watch"));
@@ -127,7 +127,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M8_PlayLoadsTheChosenLevelAfterASecond()
+    public void PlayLoadsTheChosenLevelAfterASecond()
     {
         Begin(1);
         Run("click play", "click 1", "click 2", "click playgame");
@@ -137,7 +137,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M9_LinksOpenTheStorePages()
+    public void LinksOpenTheStorePages()
     {
         Begin();
         var printed = Run("click rateus", "click more");
@@ -146,7 +146,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M10_BackShowsTheLoadedAdThenQuits()
+    public void BackShowsTheLoadedAdThenQuits()
     {
         Begin();
         Assert.Contains("[ad] back ad", Run("key Escape"));
@@ -158,7 +158,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M11_BackFromGameplayOpensOnModesWithMusic()
+    public void BackFromGameplayOpensOnModesWithMusic()
     {
         Level(1);
         Run("click Okay", "wait 20", "click levels");
@@ -169,7 +169,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M12_ShowcaseSlidesToTheChosenStopPoint()
+    public void ShowcaseSlidesToTheChosenStopPoint()
     {
         Begin();
         Run("click play", "click 1", "click 1", "click 3", "click arrows", "click 2", "wait 2");
@@ -178,7 +178,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M13_LevelPlayButtonChoosesTheLevelThatLoads()
+    public void LevelPlayButtonChoosesTheLevelThatLoads()
     {
         Begin();
         Menu.levelplayButtonClick(new GameObject("2").AddComponent<Button>());
@@ -188,7 +188,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M14_ThreadingTutorialLogsFromAChildThread()
+    public void ThreadingTutorialLogsFromAChildThread()
     {
         Begin();
         Menu.threadingTutorial();
