@@ -33,14 +33,9 @@ public class LevelController : MonoBehaviour {
 	}
 
 	public void updateEnemyNumber(){
-		// The count is cut before the last enemy dies, so reaching 1 means one enemy is left and
-		// triggers slow motion for the final shot.
+		// The count is cut before the last enemy dies, so reaching 1 means one enemy is left.
 		if (currentWaveEnemiesCounter > 1) {
 			currentWaveEnemiesCounter--;
-			if (currentWaveEnemiesCounter == 1) {
-				GameController.showArrowSlowMotion = true;
-			}
-
 		} else{
 			GameController.showDeathScene = true;
 			// A moving player walks to the next stop point, whose trigger opens the next wave; a
@@ -60,6 +55,7 @@ public class LevelController : MonoBehaviour {
 		} else {
 			GameController.instance.showWinPanelBefore ();
 		}
+		// One enemy left flags slow motion for the final shot.
 		GameController.showArrowSlowMotion = currentWaveEnemiesCounter == 1;
 	}
 	public void createCME(Vector3 Position){
